@@ -119,7 +119,7 @@ public class FBHolder : MonoBehaviour
     }
     public void ShareHurdlesTime()
     {
-        System.TimeSpan t = System.TimeSpan.FromSeconds(PlayerPrefs.GetFloat("RaceBest"));
+        System.TimeSpan t = System.TimeSpan.FromSeconds(PlayerPrefs.GetFloat("HurdlesBest"));
         string newMessage = string.Format("{0:00}:{1:00}:{2:00}", t.Minutes, t.Seconds, t.Milliseconds);
         FB.AppRequest(
             "Play this funny zombie olympics, see if you can beat my zombie race time of " + (newMessage.ToString() + ""),

@@ -84,9 +84,10 @@ public class TitleScript : MonoBehaviour
 
 		characterSelectPanel.SetActive (true);
 
-		// Selection resets to 1, but newPos is left as it was, so the holder keeps its last
-		// offset.
+		// Selection resets to 1, and the holder and name texts go back to the first character.
+		newPos.z += 10 * (selectedCharacter - 1);
 		selectedCharacter = 1;
+		ResetTexts ();
 	}
 
 	// Move camera back to the title menu area.
