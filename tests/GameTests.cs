@@ -171,6 +171,15 @@ public class GameTests
 		Play("CharacterSelect", "CharToLevel", "ButtonJavelarmStart", "wait 4");
 		GameObject thrower = gm.currentPlayer;
 		Assert.Equal("Zombie_Javelarm_George(Clone)", thrower.name);
+		Transform aim = thrower.transform.Find("AimArrow/Head");
+		float low = 9, high = -9;
+		for (int i = 0; i < 30; i++)
+		{
+			Play("wait 0.1");
+			low = Math.Min(low, aim.localPosition.y);
+			high = Math.Max(high, aim.localPosition.y);
+		}
+		Assert.True(low > 0 && high < 1.5f && high - low > 0.8f);
 		Throw(5);
 		GameObject arm = GameObject.FindGameObjectWithTag("PlayerBody");
 		float distance = arm.transform.position.z - gm.deadZone.transform.position.z;
@@ -225,7 +234,7 @@ public class GameTests
 			runner.position = grass.position;
 			squishes += Play("wait 0.1");
 			runner.position = start;
-			squishes += Play("wait " + (i == 0 ? 0.1 : 1));
+			squishes += Play(i == 0 ? "wait 0.1" : "wait 1");
 		}
 		Assert.Equal(2, Count(squishes, "(sound) SquishSound"));
 	}
