@@ -104,7 +104,7 @@ namespace UnityEngine
 
 		static List<Collider> Live()
 		{
-			return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+			return Engine.Live<Collider>().Where(c => c.enabled).ToList();
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
@@ -124,7 +124,7 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider> colliders = Live();
-			foreach (Rigidbody body in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
+			foreach (Rigidbody body in Engine.Live<Rigidbody>())
 				body.Move(dt, colliders);
 
 			HashSet<Tuple<Collider, Collider>> was = new HashSet<Tuple<Collider, Collider>>(touching);

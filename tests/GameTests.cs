@@ -257,7 +257,8 @@ public class GameTests
 	{
 		Assert.Equal(999999f, PlayerPrefs.GetFloat("RaceBest"));
 		Assert.Equal(999999f, PlayerPrefs.GetFloat("HurdlesBest"));
-		Assert.False(PlayerPrefs.GetFloat("JavelarmBest") != 0 || PlayerPrefs.GetFloat("HeadShotBest") != 0);
+		Assert.True(PlayerPrefs.HasKey("JavelarmBest") && PlayerPrefs.HasKey("HeadShotBest"));
+		Assert.Equal(0f, PlayerPrefs.GetFloat("JavelarmBest") + PlayerPrefs.GetFloat("HeadShotBest"));
 		gm.eventType = "Race";
 		gm.raceTimeMilliseconds = 30;
 		gm.RaceEnd();
