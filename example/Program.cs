@@ -32,8 +32,12 @@ public static class Program
 		if (words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number))
 		{
 			if (words[0] == "wait") Wait(number);
-			else if (words[0] == "load") Engine.Load((int)number);
-			Engine.Frame(FrameLength);
+			else if (words[0] == "load")
+			{
+				// The new scene starts on its first frame.
+				Engine.Load((int)number);
+				Engine.Frame(FrameLength);
+			}
 			return;
 		}
 		GameObject button = GameObject.Find(words[0]);

@@ -90,13 +90,17 @@ public class JavelinScript : MonoBehaviour
 		{
 			throwEnded = true;
 
-			Vector3 fromLine = armClone.transform.position - gameManager.GetComponent<GameManager>().deadZone.transform.position;
-
-			gameManager.GetComponent<GameManager>().ThrowEnded (Vector3.Dot (fromLine, transform.forward), failed);
+			gameManager.GetComponent<GameManager>().ThrowEnded (PastLine (armClone.transform.position), failed);
 		}
 
 		// Update slider to speed value.
 		speedSlider.value = speed;
+	}
+
+	// How far a point lies past the foul line, along the run.
+	float PastLine(Vector3 point)
+	{
+		return Vector3.Dot (point - gameManager.GetComponent<GameManager>().deadZone.transform.position, transform.forward);
 	}
 
 	// Throw when the throw button is pressed.
@@ -107,9 +111,7 @@ public class JavelinScript : MonoBehaviour
 			thrown = true;
 
 			// Released with the thrower over the foul line.
-			Vector3 fromLine = transform.position - gameManager.GetComponent<GameManager>().deadZone.transform.position;
-
-			if (Vector3.Dot (fromLine, transform.forward) > 0)
+			if (PastLine (transform.position) > 0)
 			{
 				failed = true;
 
