@@ -103,9 +103,9 @@ public class FBHolder : MonoBehaviour
     public void ShareRaceTime()
     {
         System.TimeSpan t = System.TimeSpan.FromSeconds(PlayerPrefs.GetFloat("RaceBest"));
-        // E.g. 75.25 s gives "01:15:250"; milliseconds print three digits despite "00", and whole
+        // E.g. 75.25 s gives "01:15:250"; milliseconds print three digits, and whole
         // hours are dropped.
-        string newMessage = string.Format("{0:00}:{1:00}:{2:00}", t.Minutes, t.Seconds, t.Milliseconds);
+        string newMessage = string.Format("{0:00}:{1:00}:{2:000}", t.Minutes, t.Seconds, t.Milliseconds);
         FB.AppRequest(
             "Play this funny zombie olympics, see if you can beat my zombie race time of " + (newMessage.ToString() + ""),
             null,
@@ -120,7 +120,7 @@ public class FBHolder : MonoBehaviour
     public void ShareHurdlesTime()
     {
         System.TimeSpan t = System.TimeSpan.FromSeconds(PlayerPrefs.GetFloat("HurdlesBest"));
-        string newMessage = string.Format("{0:00}:{1:00}:{2:00}", t.Minutes, t.Seconds, t.Milliseconds);
+        string newMessage = string.Format("{0:00}:{1:00}:{2:000}", t.Minutes, t.Seconds, t.Milliseconds);
         FB.AppRequest(
             "Play this funny zombie olympics, see if you can beat my zombie race time of " + (newMessage.ToString() + ""),
             null,
@@ -134,31 +134,31 @@ public class FBHolder : MonoBehaviour
     }
     public void ShareJavelarmThrow()
     {
-        System.TimeSpan t = System.TimeSpan.FromSeconds(PlayerPrefs.GetFloat("RaceBest"));
-        string newMessage = string.Format("{0:00}:{1:00}:{2:00}", t.Minutes, t.Seconds, t.Milliseconds);
+        float best = PlayerPrefs.GetFloat("JavelarmBest");
+        string newMessage = System.Math.Round(best, 2) + "m";
         FB.AppRequest(
-            "Play this funny zombie olympics, see if you can beat my zombie race time of " + (newMessage.ToString() + ""),
+            "Play this funny zombie olympics, see if you can beat my zombie javelarm throw of " + (newMessage.ToString() + ""),
             null,
             scoreList,
             null,
             null,
             "",
-            "Invite your friends to beat your time",
+            "Invite your friends to beat your throw",
             null
         );
     }
     public void ShareHeadShotThrow()
     {
-        System.TimeSpan t = System.TimeSpan.FromSeconds(PlayerPrefs.GetFloat("RaceBest"));
-        string newMessage = string.Format("{0:00}:{1:00}:{2:00}", t.Minutes, t.Seconds, t.Milliseconds);
+        float best = PlayerPrefs.GetFloat("HeadShotBest");
+        string newMessage = System.Math.Round(best, 2) + "m";
         FB.AppRequest(
-            "Play this funny zombie olympics, see if you can beat my zombie race time of " + (newMessage.ToString() + ""),
+            "Play this funny zombie olympics, see if you can beat my zombie head shot throw of " + (newMessage.ToString() + ""),
             null,
             scoreList,
             null,
             null,
             "",
-            "Invite your friends to beat your time",
+            "Invite your friends to beat your throw",
             null
         );
     }

@@ -202,7 +202,7 @@ public class GameManager : MonoBehaviour {
 		if(raceStarted && raceFinished == false){
 			raceTimeMilliseconds += 1 * Time.deltaTime;
 			System.TimeSpan t = System.TimeSpan.FromSeconds(raceTimeMilliseconds);
-			string answer = string.Format("{0:00}:{1:00}:{2:00}",t.Minutes, t.Seconds, 
+			string answer = string.Format("{0:00}:{1:00}:{2:000}",t.Minutes, t.Seconds, 
 				t.Milliseconds);
 
 
@@ -240,7 +240,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		System.TimeSpan t = System.TimeSpan.FromSeconds(bestRaceTime);
-		string answer = string.Format("{0:00}:{1:00}:{2:00}",t.Minutes, t.Seconds, 
+		string answer = string.Format("{0:00}:{1:00}:{2:000}",t.Minutes, t.Seconds, 
 			t.Milliseconds);
 
 
@@ -305,7 +305,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		System.TimeSpan t = System.TimeSpan.FromSeconds(bestHurdlesTime);
-		string answer = string.Format("{0:00}:{1:00}:{2:00}",t.Minutes, t.Seconds, 
+		string answer = string.Format("{0:00}:{1:00}:{2:000}",t.Minutes, t.Seconds, 
 			t.Milliseconds);
 
 
@@ -633,7 +633,7 @@ public class GameManager : MonoBehaviour {
 
 	private void RacePodiumText () {
 		System.TimeSpan t = System.TimeSpan.FromSeconds(raceTimeMilliseconds);
-		string answer = string.Format("{0:00}:{1:00}:{2:00}",t.Minutes, t.Seconds, 
+		string answer = string.Format("{0:00}:{1:00}:{2:000}",t.Minutes, t.Seconds, 
 			t.Milliseconds);
 
 

@@ -88,8 +88,9 @@ public class RaceOpponentScript : MonoBehaviour
 			
 			else
 			{
-				// Decreasing the speed.
+				// Decreasing the speed, down to a stop.
 				speed -= 1 * handycap * Time.deltaTime;
+				if (speed < 0) speed = 0;
 			}
 				
 

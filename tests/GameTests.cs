@@ -42,7 +42,7 @@ public class GameTests
 	static string Clock(float seconds)
 	{
 		TimeSpan t = TimeSpan.FromSeconds(seconds);
-		return string.Format("{0:00}:{1:00}:{2:00}", t.Minutes, t.Seconds, t.Milliseconds);
+		return string.Format("{0:00}:{1:00}:{2:000}", t.Minutes, t.Seconds, t.Milliseconds);
 	}
 
 	// Taps until the player finishes, a minute at most.
@@ -219,6 +219,12 @@ public class GameTests
 		gm.titlePanel.SetActive(false);
 		gm.podiumPanel.SetActive(true);
 		Assert.Contains("race time of 01:15:250", Play("FBLogin", "wait 0.1"));
+		PlayerPrefs.SetFloat("JavelarmBest", 40f);
+		gm.eventType = "Javelarm";
+		Assert.Contains("javelarm throw of 40m", Play("FBLogin", "wait 0.1"));
+		PlayerPrefs.SetFloat("HeadShotBest", 12f);
+		gm.eventType = "HeadShot";
+		Assert.Contains("head shot throw of 12m", Play("FBLogin", "wait 0.1"));
 		Assert.Contains("Score submit result: POST /me/scores sent score=", Play("PostScore"));
 	}
 
