@@ -82,7 +82,7 @@ public class GameManager : MonoBehaviour {
 	public int thirdPlace;
 	public int currentThrow;
 
-	public float raceTimeMilliseconds;
+	public float raceTimeSeconds;
 	public float throwDistance;
 	public float bestRaceTime;
 	public float bestHurdlesTime;
@@ -197,11 +197,11 @@ public class GameManager : MonoBehaviour {
 
 	void Update () {
 		
-		// The value accumulates seconds, whatever its name says. For example, 65.25 gives TimeSpan
+		// The race time accumulates seconds. For example, 65.25 gives TimeSpan
 		// Minutes 1, Seconds 5 and Milliseconds 250, which displays as "01:05:250".
 		if(raceStarted && raceFinished == false){
-			raceTimeMilliseconds += 1 * Time.deltaTime;
-			System.TimeSpan t = System.TimeSpan.FromSeconds(raceTimeMilliseconds);
+			raceTimeSeconds += 1 * Time.deltaTime;
+			System.TimeSpan t = System.TimeSpan.FromSeconds(raceTimeSeconds);
 			string answer = string.Format("{0:00}:{1:00}:{2:000}",t.Minutes, t.Seconds, 
 				t.Milliseconds);
 
@@ -228,7 +228,7 @@ public class GameManager : MonoBehaviour {
 		firstPlace = 0;
 		secondPlace = 0;
 		thirdPlace = 0;
-		raceTimeMilliseconds = 0;
+		raceTimeSeconds = 0;
 		eventType = "Race";
 
 		// Any best time below the 999999 sentinel means the player has already finished a race, so
@@ -295,7 +295,7 @@ public class GameManager : MonoBehaviour {
 		firstPlace = 0;
 		secondPlace = 0;
 		thirdPlace = 0;
-		raceTimeMilliseconds = 0;
+		raceTimeSeconds = 0;
 		eventType = "Hurdles";
 
 		if(bestHurdlesTime < 99999){
@@ -632,7 +632,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	private void RacePodiumText () {
-		System.TimeSpan t = System.TimeSpan.FromSeconds(raceTimeMilliseconds);
+		System.TimeSpan t = System.TimeSpan.FromSeconds(raceTimeSeconds);
 		string answer = string.Format("{0:00}:{1:00}:{2:000}",t.Minutes, t.Seconds, 
 			t.Milliseconds);
 
@@ -727,12 +727,12 @@ public class GameManager : MonoBehaviour {
 		
 		// Lower times are better. Since the stored value begins at the 999999 sentinel, the first
 		// finish always becomes the best.
-		if(raceTimeMilliseconds < bestRaceTime && eventType == "Race"){
-			PlayerPrefs.SetFloat("RaceBest",raceTimeMilliseconds);
-			bestRaceTime = raceTimeMilliseconds;
-		} else if (raceTimeMilliseconds < bestHurdlesTime && eventType == "Hurdles"){
-			PlayerPrefs.SetFloat("HurdlesBest",raceTimeMilliseconds);
-			bestHurdlesTime = raceTimeMilliseconds;
+		if(raceTimeSeconds < bestRaceTime && eventType == "Race"){
+			PlayerPrefs.SetFloat("RaceBest",raceTimeSeconds);
+			bestRaceTime = raceTimeSeconds;
+		} else if (raceTimeSeconds < bestHurdlesTime && eventType == "Hurdles"){
+			PlayerPrefs.SetFloat("HurdlesBest",raceTimeSeconds);
+			bestHurdlesTime = raceTimeSeconds;
 		}
 	}
 

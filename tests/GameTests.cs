@@ -135,12 +135,12 @@ public class GameTests
 		Assert.InRange(player.speed, 0.028f, tapped - 0.0001f);
 
 		RunRace();
-		Assert.True(gm.playerFinished && gm.raceTimeMilliseconds < 60);
-		Assert.Equal(gm.raceTimeMilliseconds, PlayerPrefs.GetFloat("RaceBest"));
+		Assert.True(gm.playerFinished && gm.raceTimeSeconds < 60);
+		Assert.Equal(gm.raceTimeSeconds, PlayerPrefs.GetFloat("RaceBest"));
 		Assert.Contains("interstitial", Play("wait 40"));
-		Assert.StartsWith("PodiumPanel: \"Time: " + Clock(gm.raceTimeMilliseconds) + "\"", Program.Screen());
+		Assert.StartsWith("PodiumPanel: \"Time: " + Clock(gm.raceTimeSeconds) + "\"", Program.Screen());
 
-		float best = gm.raceTimeMilliseconds;
+		float best = gm.raceTimeSeconds;
 		Play("load 1", "CharacterSelect", "CharToLevel", "ButtonRaceStart", "wait 2.1");
 		Assert.Equal(Clock(best), GameObject.Find("GameManager").GetComponent<GameManager>().bestRaceTimeText.text);
 	}
@@ -161,7 +161,7 @@ public class GameTests
 
 		RunRace();
 		Assert.True(gm.playerFinished);
-		Assert.Equal(gm.raceTimeMilliseconds, PlayerPrefs.GetFloat("HurdlesBest"));
+		Assert.Equal(gm.raceTimeSeconds, PlayerPrefs.GetFloat("HurdlesBest"));
 		Assert.Equal(999999f, PlayerPrefs.GetFloat("RaceBest"));
 	}
 
@@ -266,9 +266,9 @@ public class GameTests
 		Assert.True(PlayerPrefs.HasKey("JavelarmBest") && PlayerPrefs.HasKey("HeadShotBest"));
 		Assert.Equal(0f, PlayerPrefs.GetFloat("JavelarmBest") + PlayerPrefs.GetFloat("HeadShotBest"));
 		gm.eventType = "Race";
-		gm.raceTimeMilliseconds = 30;
+		gm.raceTimeSeconds = 30;
 		gm.RaceEnd();
-		gm.raceTimeMilliseconds = 40;
+		gm.raceTimeSeconds = 40;
 		gm.RaceEnd();
 		Assert.Equal(30f, PlayerPrefs.GetFloat("RaceBest"));
 		gm.eventType = "Hurdles";
