@@ -92,9 +92,9 @@ public class FBHolder : MonoBehaviour
     public void ShareGameWithFriends()
     {
         FB.Feed(
-        link: string.Concat("https://play.google.com/store/apps/details?id=com.example.zombiegames"),
+        link: "https://play.google.com/store/apps/details?id=com.example.zombiegames",
         linkName: "Check This Out",
-        linkCaption: string.Concat("I'm playing an funny Example Studio Game, Zombie Olympics"),
+        linkCaption: "I'm playing an funny Example Studio Game, Zombie Olympics",
         picture: "http://media.example/wp-content/uploads/2015/07/Wireframe3.png"
     );
         Debug.Log("Facebooked Succesfully");
@@ -107,7 +107,7 @@ public class FBHolder : MonoBehaviour
         // hours are dropped.
         string newMessage = string.Format("{0:00}:{1:00}:{2:000}", t.Minutes, t.Seconds, t.Milliseconds);
         FB.AppRequest(
-            "Play this funny zombie olympics, see if you can beat my zombie race time of " + (newMessage.ToString() + ""),
+            "Play this funny zombie olympics, see if you can beat my zombie race time of " + newMessage,
             null,
             scoreList,
             null,
@@ -122,7 +122,7 @@ public class FBHolder : MonoBehaviour
         System.TimeSpan t = System.TimeSpan.FromSeconds(PlayerPrefs.GetFloat("HurdlesBest"));
         string newMessage = string.Format("{0:00}:{1:00}:{2:000}", t.Minutes, t.Seconds, t.Milliseconds);
         FB.AppRequest(
-            "Play this funny zombie olympics, see if you can beat my zombie race time of " + (newMessage.ToString() + ""),
+            "Play this funny zombie olympics, see if you can beat my zombie race time of " + newMessage,
             null,
             scoreList,
             null,
@@ -137,7 +137,7 @@ public class FBHolder : MonoBehaviour
         float best = PlayerPrefs.GetFloat("JavelarmBest");
         string newMessage = System.Math.Round(best, 2) + "m";
         FB.AppRequest(
-            "Play this funny zombie olympics, see if you can beat my zombie javelarm throw of " + (newMessage.ToString() + ""),
+            "Play this funny zombie olympics, see if you can beat my zombie javelarm throw of " + newMessage,
             null,
             scoreList,
             null,
@@ -152,7 +152,7 @@ public class FBHolder : MonoBehaviour
         float best = PlayerPrefs.GetFloat("HeadShotBest");
         string newMessage = System.Math.Round(best, 2) + "m";
         FB.AppRequest(
-            "Play this funny zombie olympics, see if you can beat my zombie head shot throw of " + (newMessage.ToString() + ""),
+            "Play this funny zombie olympics, see if you can beat my zombie head shot throw of " + newMessage,
             null,
             scoreList,
             null,

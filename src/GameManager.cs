@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour {
 				t.Milliseconds);
 
 
-			raceTime.text = "" + answer;
+			raceTime.text = answer;
 		}
 
 		// The podium needs all three places, so it waits until a third place is recorded as well
@@ -249,7 +249,7 @@ public class GameManager : MonoBehaviour {
 		if(bestRaceTime > 999998){
 			bestRaceTimeText.text = "--:--:---";
 		} else {
-			bestRaceTimeText.text = "" + answer;
+			bestRaceTimeText.text = answer;
 		}
 		
 		// Exactly six lanes are used. racePrefab, raceStartPoint and raceEndPoint must each hold
@@ -312,7 +312,7 @@ public class GameManager : MonoBehaviour {
 		if(bestHurdlesTime > 999998){
 			bestRaceTimeText.text = "--:--:---";
 		} else {
-			bestRaceTimeText.text = "" + answer;
+			bestRaceTimeText.text = answer;
 		}
 		
 		for (int i = 0; i < 6; i++){
